@@ -75,6 +75,9 @@ public class MissileBehavior : MonoBehaviour
     {
         if (other.gameObject.CompareTag("BossPiece"))
         {
+            GameObject.FindGameObjectWithTag("BossRoot").GetComponent<BossHealthManager>().genericPool -= missileDMG;
+            other.gameObject.GetComponentInParent<BossPieceSystem>().bossTookDamage = true;
+            Destroy(gameObject);
         }
     }
 }
