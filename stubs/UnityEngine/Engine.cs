@@ -81,10 +81,15 @@ namespace UnityEngine
 					if (((Vector2)a.transform.position - (Vector2)b.transform.position).magnitude >= a.radius + b.radius) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
-					foreach (MonoBehaviour s in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(s, "OnTriggerEnter2D", b);
-					foreach (MonoBehaviour s in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(s, "OnTriggerEnter2D", a);
+					Trigger(a, b);
+					Trigger(b, a);
 				}
 			touching = now;
+		}
+
+		static void Trigger(Collider2D self, Collider2D other)
+		{
+			foreach (MonoBehaviour s in self.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(s, "OnTriggerEnter2D", other);
 		}
 
 		static void Remove(GameObject g)

@@ -74,9 +74,8 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>() where T : Component
 		{
-			for (Transform t = transform; t != null; t = t.parent)
-				if (t.gameObject.GetComponent<T>()) return t.gameObject.GetComponent<T>();
-			return null;
+			T found = GetComponent<T>();
+			return found || transform.parent == null ? found : transform.parent.gameObject.GetComponentInParent<T>();
 		}
 
 		/// <summary>Adds a component with the public fields of another, copied as the serializer does: a list gets its own.</summary>
