@@ -7,15 +7,13 @@ using UnityEngine;
 public class Scene {
 
 	public GameMasterScript master;
-	public GameObject player, core, arm;
+	public GameObject player, core;
 	public EpicLaserScript laser;
 	public HomingMissileScript missiles;
-	public SimpleProjectile gun;
 	public BossProjectile bossGun;
 	public BossHealthManager boss;
-	public PickupSpawner spawner;
 	public ScrollingScript background;
-	public GameObject bulletPrefab, missilePickup, healthPickup;
+	public GameObject missilePickup, healthPickup;
 
 	public Scene () {
 		Engine.Reset();
@@ -55,13 +53,13 @@ public class Scene {
 		missiles.missile.AddComponent<TrailRenderer>();
 		missiles.missile.AddComponent<TrailrendererOnLayer>().layerName = "Foreground";
 
-		gun = body.AddComponent<SimpleProjectile>();
+		SimpleProjectile gun = body.AddComponent<SimpleProjectile>();
 		gun.fireRate = 0.2f;
 		gun.chooseMasterV = 1;
 		gun.shipFront = Make("ShipFront", "Untagged", new Vector3(-5, 0), body);
-		gun.projectile = bulletPrefab = Prefab("Bullet", 0.1f);
-		bulletPrefab.AddComponent<Rigidbody2D>();
-		BulletBehavior bullet = bulletPrefab.AddComponent<BulletBehavior>();
+		gun.projectile = Prefab("Bullet", 0.1f);
+		gun.projectile.AddComponent<Rigidbody2D>();
+		BulletBehavior bullet = gun.projectile.AddComponent<BulletBehavior>();
 		bullet.bulletSpeed = 15;
 		bullet.lifeTime = 1;
 		body.AddComponent<PlayerAnimManager>();
@@ -80,7 +78,7 @@ public class Scene {
 		core.layer = 8;
 		core.AddComponent<CircleCollider2D>().radius = 1;
 		core.AddComponent<BossPieceSystem>();
-		arm = Make("Arm", "BossPiece", new Vector3(6, 2.5f), core);
+		GameObject arm = Make("Arm", "BossPiece", new Vector3(6, 2.5f), core);
 		arm.layer = 8;
 		arm.AddComponent<CircleCollider2D>().radius = 0.5f;
 		arm.AddComponent<MrDestroy>().isChild = true;
@@ -106,7 +104,7 @@ public class Scene {
 			typeof(BossProjectile).GetField((i % 2 == 0 ? "centerArm" : "coreFour") + (i / 2 + 1)).SetValue(bossGun, point);
 		}
 
-		spawner = Make("PickupSpawner", "Untagged").AddComponent<PickupSpawner>();
+		PickupSpawner spawner = Make("PickupSpawner", "Untagged").AddComponent<PickupSpawner>();
 		spawner.spawnTimer = 2;
 		spawner.missilePickup = missilePickup = Pickup("MissilePickup");
 		missilePickup.GetComponent<PickupScript>().isMissile = true;
