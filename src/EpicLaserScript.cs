@@ -89,6 +89,13 @@ public class EpicLaserScript : MonoBehaviour {
 			tempStraight.y = laserCenter.transform.position.y;
 			FireThatLaser();
 	} 
+		else
+		{
+			// Missile mode, spawnBlock or a phase below 1 switch a running beam off.
+			tempLaser.transform.gameObject.SetActive(false);
+			playerParent.GetComponent<CircleCollider2D>().radius = 1f;
+			hitBoss = false;
+		}
 
 
 		if (systemOverride)
@@ -130,9 +137,9 @@ public class EpicLaserScript : MonoBehaviour {
 	{
 		if (hitBoss)
 		{
-			// The end point is transform.right * 150 in world space. Only the layer numbered
-			// whichLayer is tested.
-			RaycastHit2D hit = Physics2D.Linecast(laserCenter.transform.position, transform.right * 150, 1 << whichLayer);
+			// The end point is 150 along transform.right from the laser's center. Only the layer
+			// numbered whichLayer is tested.
+			RaycastHit2D hit = Physics2D.Linecast(laserCenter.transform.position, laserCenter.transform.position + transform.right * 150, 1 << whichLayer);
 
 			tempLaser.SetPosition(0, laserCenter.transform.position);
 			tempLaser.SetPosition(1, hit.point);
@@ -193,7 +200,7 @@ public class EpicLaserScript : MonoBehaviour {
 		{
 			fireExhaust += Time.deltaTime * 0.8f;
 		}
-		else if (systemOverride)
+		else if (systemOverride && fireExhaust < tempExhaust)
 		{
 			fireExhaust += Time.deltaTime * 0.8f;
 		}

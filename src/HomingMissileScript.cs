@@ -18,6 +18,7 @@ public class HomingMissileScript : MonoBehaviour {
 	private bool localOverride;
 	private GameObject myMaster;
 	private int localM;
+	private bool fireReleased;
 
 	// Use this for initialization
 	void Start () {
@@ -30,6 +31,11 @@ public class HomingMissileScript : MonoBehaviour {
 		receiveFirst = false;
 		localOverride = gameObject.GetComponent<EpicLaserScript>().systemOverride;
 
+	}
+
+	// A release lasts one frame, which may have no physics step, so it is kept for the next FixedUpdate.
+	void Update () {
+		if (Input.GetMouseButtonUp(0)) fireReleased = true;
 	}
 	
 	void FixedUpdate () {
@@ -48,7 +54,7 @@ public class HomingMissileScript : MonoBehaviour {
 
 			// Fires on button release. One ammo spends a volley of three missiles from the same
 			// point.
-			if (Input.GetMouseButtonUp(0) && fireRate < 0f && missileAmmo > 0)
+			if (fireReleased && fireRate < 0f && missileAmmo > 0)
 			{
 				missileAmmo -= 1;
 				fireRate = tempRate;
@@ -92,5 +98,6 @@ public class HomingMissileScript : MonoBehaviour {
 				}
 			}
 
+			fireReleased = false;
 	}
 }

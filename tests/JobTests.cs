@@ -24,14 +24,14 @@ public class JobTests {
 	static GameObject Spawn (GameObject prefab, float x, float y) =>
 		(GameObject)Object.Instantiate(prefab, new Vector3(x, y), Quaternion.identity);
 
-	/// <summary>Takes a missile pickup, holds mouse0 past the missile cooldown and releases it.</summary>
+	/// <summary>Takes a missile pickup, holds mouse0 past the missile cooldown and releases it; the next step fires.</summary>
 	void TakePickupAndFire () {
 		Spawn(scene.missilePickup, -6, 0);
 		Play(2);
 		Hold("mouse0");
 		Play(30);
 		Hold();
-		Play(1);
+		Play(2);
 	}
 
 	[Fact]
@@ -103,7 +103,7 @@ public class JobTests {
 		Hold("mouse1");
 		Play(1);
 		Vector3 end = Object.FindObjectsOfType<LineRenderer>(true).Single().GetPosition(1);
-		Assert.InRange(end.y, 2, 3);
+		Assert.Equal(2.5f, end.y, 2);
 		Assert.True(scene.core.GetComponent<BossPieceSystem>().bossTookDamage);
 	}
 
@@ -118,6 +118,15 @@ public class JobTests {
 		Play(1);
 		Assert.False(scene.laser.hitBoss);
 		Assert.False(scene.core.GetComponent<BossPieceSystem>().bossTookDamage);
+
+		// A running beam goes off when spawnBlock comes on.
+		scene.master.spawnBlock = false;
+		Play(1);
+		scene.master.spawnBlock = true;
+		Play(1);
+		Assert.False(scene.laser.hitBoss);
+		Assert.False(Object.FindObjectsOfType<LineRenderer>(true).Single().gameObject.activeSelf);
+		Assert.Equal(1, scene.player.GetComponent<CircleCollider2D>().radius);
 	}
 
 	[Fact]
@@ -144,13 +153,15 @@ public class JobTests {
 		Assert.Equal(1, scene.missiles.missileAmmo);
 		Assert.True(scene.laser.systemOverride);
 		Assert.True(scene.master.playersAnim.GetBool("FireMissle"));
+		Assert.Equal(3, scene.laser.fireExhaust);
 
+		// At half speed every other frame has no physics step; the release falls on such a frame.
+		Time.timeScale = 0.5f;
 		Hold("mouse0");
-		Play(30);
+		Play(60);
 		Hold();
-		Play(1);
+		Play(2);
 		Assert.Equal(6, All<MissileBehavior>().Length);
-		Play(1);
 		Assert.False(scene.laser.systemOverride);
 	}
 
