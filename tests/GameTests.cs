@@ -5,8 +5,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One short test a job, each on a new scene played through the engine's loop.</summary>
-public class JobTests {
+/// <summary>Tests of the game's scripts, each on a new scene played through the engine's loop.</summary>
+public class GameTests {
 
 	readonly Scene scene = new Scene();
 
